@@ -1,5 +1,4 @@
 using System;
-using CYLEVAN.Pages;
 using Xamarin.Forms;
 
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 
 using CYLEVAN.BindObjects;
+using CYLEVAN.DataAccess;
 using CYLEVAN.Models;
 
 using Acr.UserDialogs;

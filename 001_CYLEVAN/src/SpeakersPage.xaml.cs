@@ -2,7 +2,6 @@ using System;
 
 using CYLEVAN.DataAccess;
 using CYLEVAN.Models;
-using Plugin.Settings;
 using Xamarin.Forms;
 
 namespace CYLEVAN

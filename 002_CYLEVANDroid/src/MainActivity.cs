@@ -1,16 +1,10 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Android.OS;
-using Android.Support.V4.App;
-using AndroidHUD;
 using CYLEVAN.Droid;
 using CYLEVAN.Droid.Helpers;
-using Android.Gms.Common;
-using CYLEVAN.Events;
 using Android.Gms.Gcm;
 using CYLEVAN.Droid.Services;
 using Acr.UserDialogs;

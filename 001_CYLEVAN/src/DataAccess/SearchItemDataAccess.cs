@@ -39,7 +39,8 @@ namespace CYLEVAN.DataAccess
 
 		public ObservableCollection<SearchItem> GetFilteredSearch(string terms)
 		{
-			return null;
+			// Case-insensitive substring match on Terms, as SecondaryNav filters.
+			return new ObservableCollection<SearchItem>(SearchItems.Where(searchItem => searchItem.Terms.ToLower().Contains(terms.ToLower())));
 		}
 
 		// Saving from local to form, replaces if present

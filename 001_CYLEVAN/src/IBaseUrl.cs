@@ -1,0 +1,7 @@
+namespace CYLEVAN
+{
+	public interface IBaseUrl
+	{
+		string Get ();
+	}
+}

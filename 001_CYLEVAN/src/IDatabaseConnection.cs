@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace CYLEVAN
+{
+	public interface IDatabaseConnection
+	{
+		SQLiteConnection DbConnection ();
+	}
+}

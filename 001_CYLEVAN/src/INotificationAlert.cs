@@ -1,0 +1,8 @@
+namespace CYLEVAN
+{
+	public interface INotificationAlert
+	{
+		void MarkAlertRead (int id);
+		void UpdateAlertIcon ();
+	}
+}

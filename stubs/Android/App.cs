@@ -120,8 +120,8 @@ namespace Android.OS
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
-    public enum LaunchMode { Multiple, SingleTop }
+    public enum ScreenOrientation { Portrait = 1 }
+    public enum LaunchMode { SingleTop = 1 }
     [Flags]
     public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
 }

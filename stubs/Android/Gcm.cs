@@ -22,7 +22,7 @@ namespace Java.Lang
 
 namespace Android.Gms.Gcm
 {
-    public enum NetworkState { Connected = 0, Unmetered = 1, Any = 2 }
+    public enum NetworkState { Connected = 0 }
 
     public class TaskParams
     {
@@ -62,7 +62,6 @@ namespace Android.Gms.Gcm
     {
         public const int ResultSuccess = 0;
         public const int ResultReschedule = 1;
-        public const int ResultFailure = 2;
 
         static readonly GcmNetworkManager instance = new GcmNetworkManager();
 

@@ -24,7 +24,15 @@ namespace Launcher
                 if (command.Trim().Length == 0)
                     continue;
                 Console.WriteLine("> " + command);
-                Console.WriteLine(screen.Do(command.Trim()));
+                try
+                {
+                    Console.WriteLine(screen.Do(command.Trim()));
+                }
+                catch (ArgumentException e)
+                {
+                    // A mistyped command or a tap on nothing is shown, and the next command is taken.
+                    Console.WriteLine("(" + e.Message + ")\n" + screen.Render());
+                }
             }
         }
     }

@@ -76,6 +76,11 @@ namespace CYLEVAN
 				this.groupIndexes.Remove (removedSessionGroup.collectionTitle);
 				this.Remove (removedSessionGroup);
 			}
+
+			// Later groups moved up, so their stored positions follow.
+			foreach (var sessionGroup in this) {
+				groupIndexes [sessionGroup.collectionTitle] = this.IndexOf (sessionGroup);
+			}
 		}
 
 		public void updateSessionActions (bool resetMySessions = false)

@@ -282,15 +282,14 @@ namespace CYLEVAN
 		// Show my sessions
 		private void setMySessionDisplays(int dayNo = 0) {
 			// While an update is running the previous SelectedSessionDataAccess is kept and not
-			// re-created. On the very first call it would still be null.
-			if (!App.isUpdating) {
+			// re-created; the very first call creates it all the same.
+			if (!App.isUpdating || mySessions == null) {
 				mySessions = new SelectedSessionDataAccess ();
 			}
 
-			// Day 0 means the remembered active day. Before any timeslot has been shown that is
-			// also 0, so no saved session matches.
+			// Day 0 means the remembered active day, or today before any timeslot has been shown.
 			if (dayNo == 0) {
-				dayNo = activeDayNo;
+				dayNo = activeDayNo > 0 ? activeDayNo : Utilities.GetCurrentDay ();
 			}
 
 			mySessionDisplays = new MySessionCollection ();
@@ -299,6 +298,10 @@ namespace CYLEVAN
 				// Each saved entry is resolved to its session and filtered by its timeslot's day,
 				// so the list only holds the chosen day.
 				Session session = sessions.Get (mySession.SessionId);
+				if (session == null) {
+					// The programme no longer holds this session.
+					continue;
+				}
 				SessionDisplay sessionDisplay = new SessionDisplay (session);
 
 				if (sessionDisplay.timeslot.Day == dayNo) {

@@ -1,5 +1,7 @@
 using System.Linq;
+using CYLEVAN.BindObjects;
 using CYLEVAN.DataAccess;
+using Launcher;
 using Xunit;
 
 namespace CYLEVAN.Tests
@@ -71,6 +73,22 @@ namespace CYLEVAN.Tests
             Assert.EndsWith("== Session 09:00 - 11:00\n• Keynote [Remove]", Do("tap My list"));
             Assert.DoesNotContain("Keynote", Do("tap Remove in Keynote"));
             Assert.Empty(new SelectedSessionDataAccess().SelectedSessions);
+
+            // Emptying a group that is not the last keeps the later groups' rows apart.
+            var sessions = new SessionDataAccess();
+            var groups = new MySessionCollection();
+            foreach (var id in new[] { 103, 101, 104 })
+                groups.AddSession(new SessionDisplay(sessions.Get(id)));
+            groups.removeSession(groups[0][0]);
+            groups.AddSession(new SessionDisplay(sessions.Get(102)));
+            Assert.Equal(new[] { "Keynote", "Workshop" }, groups[0].Select(row => row.session.Title));
+
+            // A pick that the programme dropped is left out, and the app still starts.
+            Do("tap Program", "tap icon__add.png in Keynote");
+            Tables["Session"].RemoveAt(0);
+            screen = Screen.Start();
+            Assert.Contains("• Workshop [Q&A]", screen.Render());
+            Assert.DoesNotContain("Keynote", Do("tap My list"));
         }
 
         [Fact]

@@ -27,6 +27,10 @@ namespace CYLEVAN.Tests
             Assert.StartsWith("*Program* | Map | Speakers | Info\n# Program", text);
             Assert.Contains("• Keynote [Q&A]", text);
             Assert.Equal(new[] { "Ana Novak", "Bo Lee" }, new SpeakerDataAccess().Speakers.Select(s => s.Name));
+
+            // The app is built again while the background task replaces the tables.
+            App.isUpdating = true;
+            try { Assert.IsType<MainPage>(new App().MainPage); } finally { App.isUpdating = false; }
         }
 
         [Fact]

@@ -126,8 +126,7 @@ namespace CYLEVAN
 				activeTimeslot = timeslots.Get(timeslotId);
 
 				if (activeTimeslot == null) {
-					var tempTimeslot = timeslots.Timeslots.Where (timeslot => timeslot.Id == timeslotId);
-					activeTimeslot = tempTimeslot.FirstOrDefault();
+					activeTimeslot = timeslots.Timeslots.FirstOrDefault (timeslot => timeslot.Id == timeslotId);
 				}
 			} else if (dayNo > 0) {
 				activeDayTimeslots = new ObservableCollection<Timeslot>(timeslots.Timeslots.Where(timeslot => timeslot.Day == dayNo));
@@ -152,9 +151,9 @@ namespace CYLEVAN
 			// Only "session" timeslots list sessions. Any other type shows its description text
 			// instead.
 			if (activeTimeslot.Type == "session") {
-				var weekday = from sessionDisplay in sessionDisplays where sessionDisplay.timeslot.Id == activeTimeslot.Id select sessionDisplay;
+				var activeSessions = from sessionDisplay in sessionDisplays where sessionDisplay.timeslot.Id == activeTimeslot.Id select sessionDisplay;
 
-				foreach (var sessionDisplay in weekday) {
+				foreach (var sessionDisplay in activeSessions) {
 					timeslotSessions.Add (sessionDisplay);
 				}
 
@@ -212,40 +211,33 @@ namespace CYLEVAN
 				// previous/next arrows hide on the earliest and latest slot even if the day's list
 				// is unsorted. Indexing element 0 throws on a day with no timeslots.
 				if (activeList == "program") {
-					// first timeslot
-					var ft = activeDayTimeslots [0].Id;
-
-					// last timeslot
-					var lt = activeDayTimeslots [0].Id;
-
-					// first timestamp
-					var ts = activeDayTimeslots [0].StartTimestamp;
-
-					// last timestamp
-					var tt = activeDayTimeslots [0].StartTimestamp;
+					var firstTimeslotId = activeDayTimeslots [0].Id;
+					var lastTimeslotId = activeDayTimeslots [0].Id;
+					var firstTimestamp = activeDayTimeslots [0].StartTimestamp;
+					var lastTimestamp = activeDayTimeslots [0].StartTimestamp;
 
 					foreach (Timeslot timeslot in activeDayTimeslots) {
-						if (ts > timeslot.StartTimestamp) {
-							ts = timeslot.StartTimestamp;
-							ft = timeslot.Id;
+						if (firstTimestamp > timeslot.StartTimestamp) {
+							firstTimestamp = timeslot.StartTimestamp;
+							firstTimeslotId = timeslot.Id;
 						}
 
-						if (tt < timeslot.StartTimestamp) {
-							tt = timeslot.StartTimestamp;
-							lt = timeslot.Id;
+						if (lastTimestamp < timeslot.StartTimestamp) {
+							lastTimestamp = timeslot.StartTimestamp;
+							lastTimeslotId = timeslot.Id;
 						}
 					}
 
 					labelTimeslot.IsVisible = true;
 					layoutTimeslotSwitcher.HeightRequest = 34;
 
-					if (activeTimeslotId == ft) {
+					if (activeTimeslotId == firstTimeslotId) {
 						buttonPrevTimeslot.Opacity = 0;
 					} else {
 						buttonPrevTimeslot.Opacity = 1;
 					}
 
-					if (activeTimeslotId == lt) {
+					if (activeTimeslotId == lastTimeslotId) {
 						buttonNextTimeslot.Opacity = 0;
 					} else {
 						buttonNextTimeslot.Opacity = 1;
@@ -441,13 +433,11 @@ namespace CYLEVAN
 		}
 
 		private int GetNextTimeslotId() {
-			var nextTimeslot = GetNextTimeslot ();
-			return nextTimeslot.Id;
+			return GetNextTimeslot ().Id;
 		}
 
 		private int GetPrevTimeslotId() {
-			var prevTimeslot = GetPrevTimeslot ();
-			return prevTimeslot.Id;
+			return GetPrevTimeslot ().Id;
 		}
 
 		/// <summary>

@@ -26,8 +26,7 @@ namespace CYLEVAN
 
             foreach (var room in rooms.Rooms)
             {
-                var c = new RoomDisplay(room);
-                roomDisplays.Add(c);
+                roomDisplays.Add(new RoomDisplay(room));
             }
 
             activeLevel = _level ?? 1;
@@ -75,8 +74,8 @@ namespace CYLEVAN
             }
 
             // navigate to room page
-            var room = ((RoomDisplay)e.SelectedItem);
-            await Navigation.PushAsync(new RoomPage(room.room));
+            var roomDisplay = (RoomDisplay)e.SelectedItem;
+            await Navigation.PushAsync(new RoomPage(roomDisplay.room));
 
             ((ListView)sender).SelectedItem = null;
         }

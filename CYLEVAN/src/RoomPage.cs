@@ -61,9 +61,9 @@ namespace CYLEVAN
             var button = (Button)sender;
             // A button inside a row template inherits that row's SessionDisplay as its
             // BindingContext.
-            var s = (SessionDisplay)button.BindingContext;
+            var sessionDisplay = (SessionDisplay)button.BindingContext;
 
-            roomDisplay.sessionDisplays.toggleMySession(s, false);
+            roomDisplay.sessionDisplays.toggleMySession(sessionDisplay, false);
     	}
     }
 }

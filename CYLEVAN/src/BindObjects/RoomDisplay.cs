@@ -28,15 +28,14 @@ namespace CYLEVAN.BindObjects
 			this.sessionDisplays = new SessionCollection(string.Empty);
 
 			var storedIds = new List<int>();
-			foreach (var s in this.sessions)
+			foreach (var session in this.sessions)
 			{
                 // Sessions that share an Id keep only their first occurrence, so each session
                 // appears once in the room's list.
-                if (!storedIds.Contains(s.Id))
+                if (!storedIds.Contains(session.Id))
                 {
-                  var c = new SessionDisplay(s);
-                  this.sessionDisplays.Add(c);
-                  storedIds.Add(s.Id);
+                  this.sessionDisplays.Add(new SessionDisplay(session));
+                  storedIds.Add(session.Id);
                 }
 			}
 

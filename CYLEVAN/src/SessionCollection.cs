@@ -47,14 +47,14 @@ namespace CYLEVAN
 
 		protected void updateSessionAction (SessionDisplay sessionDisplay)
 		{
-			var mySession = new System.Collections.ObjectModel.ObservableCollection<SelectedSession> (
+			var selectedSessions = new ObservableCollection<SelectedSession> (
 				                mySessions.SelectedSessions.Where (
 					                sess => sess.SessionId == sessionDisplay.session.Id
 				                )
 			                );
 
 			// The row shows as picked when any stored pick has this session's Id.
-			if (mySession.Count () > 0) {
+			if (selectedSessions.Count () > 0) {
 				sessionDisplay.selected = true;
 				sessionDisplay.addIcon = "icon__added.png";
 			} else {
@@ -80,7 +80,7 @@ namespace CYLEVAN
 
 			// We need to make sure we don't add two sessions for the same timeslot
 			if (!sessionDisplay.selected) {
-				var sessionAlreadySelected = new System.Collections.ObjectModel.ObservableCollection<SelectedSession> (
+				var sessionAlreadySelected = new ObservableCollection<SelectedSession> (
 					                             mySessions.SelectedSessions.Where (
 						                             sess => sess.TimeslotId == sessionDisplay.session.TimeslotId
 					                             )
@@ -128,16 +128,16 @@ namespace CYLEVAN
 		public void removeMySession (SessionDisplay sessionDisplay)
 		{
 			// Get the selected session by filtering by session ID
-			var mySession = new System.Collections.ObjectModel.ObservableCollection<SelectedSession> (
+			var selectedSessions = new ObservableCollection<SelectedSession> (
 				                mySessions.SelectedSessions.Where (
 					                sess => sess.SessionId == sessionDisplay.session.Id
 				                )
 			                );
 
 			// Only the first matching pick is deleted; with none, nothing happens.
-			if (mySession.Count () > 0) {
+			if (selectedSessions.Count () > 0) {
 				// Get the filtered object
-				SelectedSession selectedSession = mySession.ElementAt (0);
+				SelectedSession selectedSession = selectedSessions.ElementAt (0);
 
 				// Delete
 				mySessions.DeleteSelectedSession (selectedSession);

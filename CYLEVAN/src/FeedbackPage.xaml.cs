@@ -19,7 +19,7 @@ namespace CYLEVAN
             base.OnAppearing();
 
             // Assigned on every appearance, so returning to this page loads the poll again.
-            feebackBrowser.Source = "https://app.sli.do/event/EVENT_ID/embed/polls/POLL_ID";
+            feedbackBrowser.Source = "https://app.sli.do/event/EVENT_ID/embed/polls/POLL_ID";
         }
     }
 }

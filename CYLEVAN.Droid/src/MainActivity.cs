@@ -22,8 +22,8 @@ namespace CYLEVAN.Droid
             StartActivityForResult(intent, 7);
             // Width and height are stored in density-independent units: a 1080-pixel-wide screen
             // at density 3.0 gives 360.
-            App.ScreenWidth = (int)((Resources.DisplayMetrics.WidthPixels) / Resources.DisplayMetrics.Density);
-            App.ScreenHeight = (int)((Resources.DisplayMetrics.HeightPixels) / Resources.DisplayMetrics.Density);
+            App.ScreenWidth = (int)(Resources.DisplayMetrics.WidthPixels / Resources.DisplayMetrics.Density);
+            App.ScreenHeight = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
             // The tab and toolbar layouts must be set before base.OnCreate, because the Forms
             // activity reads them while it builds its views.
             global::Xamarin.Forms.Platform.Android.FormsAppCompatActivity.TabLayoutResource = Resource.Layout.Tabbar;
